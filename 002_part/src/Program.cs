@@ -322,8 +322,30 @@ class RaceData
     public List<Pilote> Classement { get; set; }
 }
 
-partial class LMUreader
+partial class Program
 {
+    /// <summary>
+    /// Reads the reply envelope from the JSON file named by the one argument and prints it: found,
+    /// source and message, then GameCarType, CarClass and CarName for each car row.
+    /// </summary>
+    internal static int Main(string[] args)
+    {
+        if (args.Length != 1)
+        {
+            Console.Error.WriteLine("usage: LMUreader <envelope.json>");
+            return 1;
+        }
+
+        LmuGrooveEnvelope envelope;
+        using (var stream = File.OpenRead(args[0]))
+            envelope = (LmuGrooveEnvelope)new DataContractJsonSerializer(typeof(LmuGrooveEnvelope)).ReadObject(stream);
+
+        Console.WriteLine($"found={envelope.Found} source={envelope.Source} message={envelope.Message}");
+        foreach (var car in envelope.CarById?.Data ?? new List<LmuGrooveCarRow>())
+            Console.WriteLine($"GameCarType={car.GameCarType} CarClass={car.CarClass} CarName={car.CarName}");
+        return 0;
+    }
+
     /// <summary>
     /// Only members marked with DataMember are read. Each Name must match its JSON key exactly,
     /// including case. A missing key leaves the default: false for bool, null for the others.

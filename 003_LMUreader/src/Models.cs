@@ -1,3 +1,5 @@
+namespace LMUreader;
+
 using System;
 using System.Collections.Generic;
 using System.IO.MemoryMappedFiles;
