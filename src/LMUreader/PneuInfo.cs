@@ -1,7 +1,5 @@
 namespace LMUreader;
 
-using LMUreader;
-
 /// <summary>
 /// Measured values are nullable so an unread value stays null rather than zero; Position starts
 /// empty, not null.

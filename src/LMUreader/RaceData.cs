@@ -1,7 +1,5 @@
 namespace LMUreader;
 
-using LMUreader;
-
 /// <summary>
 /// Initialised properties mean a fresh instance never has a null session or standings list.
 /// </summary>

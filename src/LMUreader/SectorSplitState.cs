@@ -1,7 +1,5 @@
 namespace LMUreader;
 
-using LMUreader;
-
 class SectorSplitState
 {
     public double S1Time { get; set; }
